@@ -17,11 +17,13 @@ namespace AQD2017Updater
             try
             {
                 var asm = Assembly.GetExecutingAssembly();
-                var msp = asm.GetManifestResourceStream(resourceName);
-                var size = (int)msp.Length;
-                var bytes = new byte[size];
-                msp.Read(bytes, 0, size);
-                File.WriteAllBytes(myPath, bytes);
+                using (var msp = asm.GetManifestResourceStream(resourceName))
+                {
+                    var size = (int)msp.Length;
+                    var bytes = new byte[size];
+                    msp.Read(bytes, 0, size);
+                    File.WriteAllBytes(myPath, bytes);
+                }
             }
             catch (Exception )
             {
@@ -59,6 +61,13 @@ namespace AQD2017Updater
                         process.WaitForExit(250);
                     }
                     Console.WriteLine();
+                    // Windows Installer gives 0, or 1641 or 3010 when a restart is needed; any other
+                    // code means the patch failed or was cancelled.
+                    if (process.ExitCode != 0 && process.ExitCode != 1641 && process.ExitCode != 3010)
+                    {
+                        Console.WriteLine("Error updating AQ Designer!");
+                        Environment.Exit(process.ExitCode);
+                    }
                     Console.WriteLine("Finished!");
                 }
 

@@ -10,5 +10,7 @@ class AQD17
     {
         Console.WriteLine("Patch stand-in started from " + Assembly.GetExecutingAssembly().Location + " with " + string.Join(" ", args));
         Thread.Sleep(1500);
+        // A test sets AQD17_PATCH_EXIT to the code that Windows Installer gives when the patch fails.
+        Environment.ExitCode = int.Parse(Environment.GetEnvironmentVariable("AQD17_PATCH_EXIT") ?? "0");
     }
 }
